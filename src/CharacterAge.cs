@@ -1,0 +1,8 @@
+public enum CharacterAge
+{
+    Baby,
+    Kid,
+    Teen,
+    Adult,
+    NonHumanoid,
+}

@@ -1,0 +1,5 @@
+public enum CharacterGender
+{
+    Male,
+    Female,
+}

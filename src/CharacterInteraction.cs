@@ -1,0 +1,39 @@
+/// <summary>
+/// What a dragged object does over a character's body parts. Interactable asks
+/// CheckReactionConditions once as the drag comes over a body-part receiver; only an interaction
+/// that agreed gets the calls after it.
+/// </summary>
+public abstract class CharacterInteraction : InteractableProperty
+{
+    /// <summary>
+    /// Whether a character holding this in a hand looks at it.
+    /// </summary>
+    public virtual bool shouldCharacterLook
+    {
+        get
+        {
+            return false;
+        }
+    }
+
+    public virtual bool CheckReactionConditions(CharacterProperty character, CharacterBodyPart receiverBodyPart)
+    {
+        return false;
+    }
+
+    public virtual void OnDragOverCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart, bool isCapturedByOtherInteractable = false)
+    {
+    }
+
+    public virtual void OnDragExitCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart)
+    {
+    }
+
+    /// <summary>
+    /// True when the character took the dropped object.
+    /// </summary>
+    public virtual bool OnDropOverCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart)
+    {
+        return false;
+    }
+}
