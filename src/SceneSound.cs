@@ -111,10 +111,10 @@ public class SceneSound : CalviLioKit.Singleton<SceneSound>
     
 
     /// <summary>
-    /// Index of the track now playing; PlayMusic increments before playing, so the first track
-    /// heard is backgroundMusics[1], not [0].
+    /// Index of the track now playing; PlayMusic increments before playing, so it starts one
+    /// before the list and the first track heard is backgroundMusics[0].
     /// </summary>
-    private int actualMusicNumber = 0;
+    private int actualMusicNumber = -1;
 
     /// <summary>
     /// Plays the next track and schedules itself to run again once that track ends, so the music
@@ -123,9 +123,8 @@ public class SceneSound : CalviLioKit.Singleton<SceneSound>
     private void PlayMusic()
     {
         actualMusicNumber++;
-        // The wrap is fixed at 3, so only the first three entries of backgroundMusics are ever
-        // played; with fewer than three, indexing throws.
-        if (actualMusicNumber >= 3)
+        // Wraps at the end of backgroundMusics, so every track of the list plays in turn.
+        if (actualMusicNumber >= backgroundMusics.Length)
         {
             actualMusicNumber = 0;
         }
