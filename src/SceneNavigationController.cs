@@ -226,6 +226,7 @@ public class SceneNavigationController : Singleton<SceneNavigationController>
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
+        ShowStartingLocation(startingLocation);
     }
 
     #endregion
