@@ -71,10 +71,11 @@ public class BedTogglePosition : MonoBehaviour, IFeedbackAction {
 
 	void Start()
 	{
-		// Applies the raised pose instantly without tweens or sound. isBedRaised stays false, so a
-		// later RaiseBed still plays its animation.
+		// Applies the raised pose instantly without tweens or sound, and marks the bed raised, so
+		// the first tap lowers it.
 		if (hasCharacterOnStart) {
 			isBedStanding = true;
+			isBedRaised = true;
 			bedPillow.localRotation = Quaternion.Euler (new Vector3 (-10f, 0f, 0f));
 			bedPillow.localPosition = new Vector3 (0f, 1.6f, -0.8f);
 

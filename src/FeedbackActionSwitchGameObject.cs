@@ -30,13 +30,12 @@ public class FeedbackActionSwitchGameObject : MonoBehaviour, IFeedbackAction {
 
 	void Start()
 	{
-		SetGameObjectActive (activeGameObjectOnStart);
 		activeGameObject = activeGameObjectOnStart;
 
-		// The random index only affects where the next tap starts cycling from; the object shown
-		// at start stays activeGameObjectOnStart.
+		// The random index is the object shown at start, and the next tap cycles on from it.
 		if (randomGameObjectOnStart) {
 			activeGameObject = UnityEngine.Random.Range (0, targets.Length);
 		}
+		SetGameObjectActive (activeGameObject);
 	}
 }
