@@ -16,15 +16,15 @@ public class BedCharacterReceiver : MonoBehaviour, ICharacterCaptorEvents {
 	private bool isGameStarted;
 
 	/// <summary>
-	/// The visible scale is clamped to 0.3..1, but the collider uses the raw value. At 0.3 the
-	/// center x is -1.4 and the size x is 0.54; at 1 the center x is -0.7 and the size x is 1.8.
+	/// The visible scale is clamped to 0.3..1, and the collider follows it. At 0.3 the center x is
+	/// -1.4 and the size x is 0.54; at 1 the center x is -0.7 and the size x is 1.8.
 	/// </summary>
 	public void UpdateSheetSize(float newSheetScale) {
 		if (sheetTouchDetectorCollider != null) {
 			float sheetTransformClampedScale = Mathf.Clamp (newSheetScale, 0.3f, 1f);
 			bedSheetTransform.localScale = new Vector3 (sheetTransformClampedScale, 1f, 1f);
-			sheetTouchDetectorCollider.center = new Vector3 (-1.4f + (newSheetScale - 0.3f), 0.9f, -1f);
-			sheetTouchDetectorCollider.size = new Vector3 (1.8f * newSheetScale, 0.5f, 1.4f);
+			sheetTouchDetectorCollider.center = new Vector3 (-1.4f + (sheetTransformClampedScale - 0.3f), 0.9f, -1f);
+			sheetTouchDetectorCollider.size = new Vector3 (1.8f * sheetTransformClampedScale, 0.5f, 1.4f);
 		}
 
 		// Values between 0.4 and 0.9 change nothing, which stops rapid toggling near a single

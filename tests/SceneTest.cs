@@ -98,18 +98,24 @@ public abstract class SceneTest
     }
 
     /// <summary>
-    /// Drags from the target over each object in turn, a frame for each, and drops on the last.
-    /// The drag's events follow pointerDrag, which a handler may hand over.
+    /// Drags from the target over each object but the last, 0.3 s over each, and drops on the
+    /// last. The drag's events follow pointerDrag, which a handler may hand over.
     /// </summary>
     protected static PointerEventData Drag(Component target, params Component[] over)
     {
         PointerEventData pointer = new PointerEventData { pointerDrag = target.gameObject };
         ExecuteEvents.Execute(pointer.pointerDrag, pointer, ExecuteEvents.beginDragHandler);
-        foreach (Component under in over)
+        for (int i = 0; i < over.Length; i++)
         {
-            pointer.pointerCurrentRaycast = new RaycastResult { gameObject = under.gameObject, worldPosition = under.transform.position };
-            ExecuteEvents.Execute(pointer.pointerDrag, pointer, ExecuteEvents.dragHandler);
-            EngineLoop.Run();
+            pointer.pointerCurrentRaycast = new RaycastResult { gameObject = over[i].gameObject, worldPosition = over[i].transform.position };
+            if (i < over.Length - 1)
+            {
+                for (int frame = 0; frame < 15; frame++)
+                {
+                    ExecuteEvents.Execute(pointer.pointerDrag, pointer, ExecuteEvents.dragHandler);
+                    EngineLoop.Run();
+                }
+            }
         }
         ExecuteEvents.Execute(pointer.pointerDrag, pointer, ExecuteEvents.endDragHandler);
         return pointer;
