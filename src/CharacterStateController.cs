@@ -544,6 +544,8 @@ public class CharacterStateController : MonoBehaviour
 
     private void PlayDubiousVoice()
     {
+        // Kept so the next SetState can stop the clip.
+        characterAudioSource = characterVoices.PlayDubiousVoice();
     }
 
     #endregion

@@ -103,22 +103,36 @@ public abstract class SceneTest
     /// </summary>
     protected static PointerEventData Drag(Component target, params Component[] over)
     {
-        PointerEventData pointer = new PointerEventData { pointerDrag = target.gameObject };
-        ExecuteEvents.Execute(pointer.pointerDrag, pointer, ExecuteEvents.beginDragHandler);
-        for (int i = 0; i < over.Length; i++)
+        PointerEventData pointer = BeginDrag(target);
+        for (int i = 0; i < over.Length - 1; i++)
         {
-            pointer.pointerCurrentRaycast = new RaycastResult { gameObject = over[i].gameObject, worldPosition = over[i].transform.position };
-            if (i < over.Length - 1)
-            {
-                for (int frame = 0; frame < 15; frame++)
-                {
-                    ExecuteEvents.Execute(pointer.pointerDrag, pointer, ExecuteEvents.dragHandler);
-                    EngineLoop.Run();
-                }
-            }
+            DragOver(pointer, over[i]);
         }
+        Point(pointer, over[over.Length - 1]);
         ExecuteEvents.Execute(pointer.pointerDrag, pointer, ExecuteEvents.endDragHandler);
         return pointer;
+    }
+
+    protected static PointerEventData BeginDrag(Component target)
+    {
+        PointerEventData pointer = new PointerEventData { pointerDrag = target.gameObject };
+        ExecuteEvents.Execute(pointer.pointerDrag, pointer, ExecuteEvents.beginDragHandler);
+        return pointer;
+    }
+
+    protected static void DragOver(PointerEventData pointer, Component over, float seconds = 0.3f)
+    {
+        Point(pointer, over);
+        for (float time = 0f; time < seconds; time += EngineLoop.frameTime)
+        {
+            ExecuteEvents.Execute(pointer.pointerDrag, pointer, ExecuteEvents.dragHandler);
+            EngineLoop.Run();
+        }
+    }
+
+    static void Point(PointerEventData pointer, Component over)
+    {
+        pointer.pointerCurrentRaycast = new RaycastResult { gameObject = over.gameObject, worldPosition = over.transform.position };
     }
 
     protected bool Playing(AudioClip clip)
@@ -138,7 +152,7 @@ public abstract class SceneTest
         return wearable;
     }
 
-    static Interactable Interactable(GameObject parent, string name)
+    protected static Interactable Interactable(GameObject parent, string name)
     {
         Interactable interactable = Add<Interactable>(parent, name);
         interactable.view = Child(interactable.gameObject, "View");
@@ -201,7 +215,7 @@ public abstract class SceneTest
         return group.GetChild(child).gameObject.activeSelf;
     }
 
-    protected static bool Trigger(CharacterProperty character, string name)
+    protected static bool Animated(CharacterProperty character, string name)
     {
         return character.interactable.view.GetComponent<Animator>().GetBool(Animator.StringToHash(name));
     }
