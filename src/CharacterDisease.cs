@@ -35,12 +35,14 @@ public class CharacterDisease : MonoBehaviour
     
     public void CureInfectionAndReleaseVirusAtPosition(Vector3 releasePosition)
     {
-        // Same precondition as CureInfection, but no cured sound is played here.
+        // Same precondition as CureInfection, and the same cured sound.
         infectionVirus.ReleaseInfectionAtPosition(releasePosition);
         infectionVirus = null;
         isInfected = false;
         character.stateController.SetMouthVisible(character.stateController.isOpeningMouth);
         character.stateController.ShowEyesNormal();
+
+        GameManager.instance.soundKit.PlayClip(SceneSound.instance.characterCured);
     }
 
     void Awake()
