@@ -52,12 +52,16 @@ public class RoomTests : SceneTest
     }
 
     [Fact]
-    public void ACharacterDroppedOnTheBackToRoomDetectorGoesToThePreviousRoom()
+    public void ACharacterDroppedOnTheBackToRoomDetectorGoesToThePreviousRoomOnceDraggingIsAllowedAgain()
     {
         CharacterProperty adult = Character(CharacterAge.Adult, CharacterGender.Male);
         adult.transform.SetParent(hall.interactablesGroup);
         Load();
         Tap(door);
+        Transform spot = Child(hall.gameObject, "Spot").transform;
+        spot.position = new Vector3(5f, 0f, 0f);
+        Drag(adult.interactable, spot, spot);
+        Assert.False(adult.transform.position == spot.position);
         EngineLoop.Run(1.5f);
 
         TransferCharacterToLocation detector = navigation.backToLocationGlobalDetector.GetComponentInChildren<TransferCharacterToLocation>();
