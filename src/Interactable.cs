@@ -62,7 +62,11 @@ public class Interactable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
         {
             return;
         }
-        transform.position = eventData.pointerCurrentRaycast.worldPosition;
+        // Over nothing the pointer has no world position to follow.
+        if (eventData.pointerCurrentRaycast.gameObject != null)
+        {
+            transform.position = eventData.pointerCurrentRaycast.worldPosition;
+        }
         SetObjectUnderPointer(eventData.pointerCurrentRaycast.gameObject);
 
         bool isCaptured = false;
