@@ -16,24 +16,14 @@ public abstract class CharacterInteraction : InteractableProperty
         }
     }
 
-    public virtual bool CheckReactionConditions(CharacterProperty character, CharacterBodyPart receiverBodyPart)
-    {
-        return false;
-    }
+    public abstract bool CheckReactionConditions(CharacterProperty character, CharacterBodyPart receiverBodyPart);
 
-    public virtual void OnDragOverCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart, bool isCapturedByOtherInteractable = false)
-    {
-    }
+    public abstract void OnDragOverCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart, bool isCapturedByOtherInteractable = false);
 
-    public virtual void OnDragExitCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart)
-    {
-    }
+    public abstract void OnDragExitCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart);
 
     /// <summary>
     /// True when the character took the dropped object.
     /// </summary>
-    public virtual bool OnDropOverCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart)
-    {
-        return false;
-    }
+    public abstract bool OnDropOverCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart);
 }

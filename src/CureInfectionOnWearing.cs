@@ -23,6 +23,9 @@ public class CureInfectionOnWearing : MonoBehaviour, IWearableEvents
         }
     }
 
+    /// <summary>
+    /// A cure taken off leaves the character cured.
+    /// </summary>
     void IWearableEvents.OnReleaseFromWearing(CharacterProperty character)
     {
     }

@@ -20,17 +20,26 @@ public class LocationNavigationController : MonoBehaviour
 
     public void EnterLocation()
     {
-        foreach (LogicLockerCollider touch in GetComponentsInChildren<LogicLockerCollider>(true))
-        {
-            touch.RemoveLock();
-        }
+        SetTouchLocked(false);
     }
 
     public void ExitLocation()
     {
+        SetTouchLocked(true);
+    }
+
+    private void SetTouchLocked(bool isLocked)
+    {
         foreach (LogicLockerCollider touch in GetComponentsInChildren<LogicLockerCollider>(true))
         {
-            touch.AddLock();
+            if (isLocked)
+            {
+                touch.AddLock();
+            }
+            else
+            {
+                touch.RemoveLock();
+            }
         }
     }
 

@@ -194,11 +194,11 @@ public class TapTests : SceneTest
         EngineLoop.Run(1f);
         Assert.False(robot.transform.position == stopped);
 
-        float heading = robot.Destination.eulerAngles.y;
+        float heading = robot.Destination.rotation.eulerAngles.y;
         BoxCollider wall = Add<BoxCollider>(room.gameObject, "Wall");
         wall.tag = "Boundary";
         robot.gameObject.SendMessage("OnTriggerEnter", wall);
-        Assert.InRange((robot.Destination.eulerAngles.y - heading + 360f) % 360f, 139.9f, 220.1f);
+        Assert.InRange((robot.Destination.rotation.eulerAngles.y - heading + 360f) % 360f, 139.9f, 220.1f);
 
         robot.gameObject.SetActive(false);
         Assert.True(robot.transform.localPosition == new Vector3(0f, 0f, -1f));

@@ -128,11 +128,6 @@ namespace UnityEngine
             return Axis(0f, euler.y, 0f) * Axis(euler.x, 0f, 0f) * Axis(0f, 0f, euler.z);
         }
 
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return Euler(new Vector3(x, y, z));
-        }
-
         /// <summary>
         /// Each angle from 0 to 360.
         /// </summary>

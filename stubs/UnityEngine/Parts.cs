@@ -22,14 +22,14 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
 
         /// <summary>
-        /// A force over one physics step of 0.02 s changes the velocity by force * 0.02 / mass.
+        /// A force over one physics step of 0.02 s changes the velocity of this body of mass 1 by
+        /// force * 0.02.
         /// </summary>
         public void AddForce(Vector3 force)
         {
-            velocity = velocity + force * (0.02f / mass);
+            velocity = velocity + force * 0.02f;
         }
     }
 

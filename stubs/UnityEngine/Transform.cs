@@ -36,13 +36,7 @@ namespace UnityEngine
             set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 lossyScale
+        Vector3 lossyScale
         {
             get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); }
         }
@@ -87,12 +81,12 @@ namespace UnityEngine
             gameObject.RefreshActiveState();
         }
 
-        public Vector3 TransformPoint(Vector3 point)
+        Vector3 TransformPoint(Vector3 point)
         {
             return position + rotation * Vector3.Scale(lossyScale, point);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        Vector3 InverseTransformPoint(Vector3 point)
         {
             return Vector3.Scale(Quaternion.Inverse(rotation) * (point - position), Inverse(lossyScale));
         }
