@@ -20,7 +20,7 @@ public class FeedbackActionToggleColliders : MonoBehaviour, IFeedbackAction {
 	void ToggleColliders() {
 		isColliderActive = !isColliderActive;
 
-		Collider[] colliders = target.GetComponentsInChildren<Collider> ();
+		Collider[] colliders = target.GetComponentsInChildren<Collider> (true);
 		foreach (Collider collider in colliders) {
 			collider.enabled = isColliderActive;
 		}

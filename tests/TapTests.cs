@@ -67,7 +67,8 @@ public class TapTests : SceneTest
     {
         FeedbackActionToggleColliders toggle = Prop<FeedbackActionToggleColliders>();
         toggle.target = Child(room.gameObject, "Cabinet");
-        BoxCollider[] colliders = { toggle.target.AddComponent<BoxCollider>(), Add<BoxCollider>(toggle.target, "Drawer") };
+        BoxCollider[] colliders = { toggle.target.AddComponent<BoxCollider>(), Add<BoxCollider>(toggle.target, "Drawer"), Add<BoxCollider>(toggle.target, "Shelf") };
+        colliders[2].gameObject.SetActive(false);
         toggle.activeOnStart = true;
         Load();
         Assert.All(colliders, c => Assert.True(c.enabled));
