@@ -19,7 +19,7 @@ public class BedTogglePosition : MonoBehaviour, IFeedbackAction {
 
 	void IFeedbackAction.PlayFeedbackAction(PointerEventData eventData)
     {
-		isBedStanding = !isBedStanding;
+		isBedStanding = !isBedRaised;
 		if (isBedStanding) {
 			RaiseBed ();
 		} else {

@@ -212,6 +212,7 @@ public class TapTests : SceneTest
         BedTogglePosition bed = Bed(true).bedTogglePosition;
         BedTogglePosition occupied = Bed(true).bedTogglePosition;
         occupied.hasCharacterOnStart = true;
+        CharacterProperty adult = Character(CharacterAge.Adult, CharacterGender.Male);
         Load();
         Assert.Equal(325f, occupied.bedTop.localRotation.eulerAngles.x, 1);
         Tap(bed);
@@ -227,5 +228,10 @@ public class TapTests : SceneTest
         Tap(occupied);
         EngineLoop.Run(0.4f);
         Assert.Equal(0f, occupied.bedTop.localRotation.eulerAngles.x, 1);
+
+        Drag(adult.interactable, bed.bedCharacterReceiver);
+        Tap(bed);
+        EngineLoop.Run(0.4f);
+        Assert.Equal(0f, bed.bedTop.localRotation.eulerAngles.x, 1);
     }
 }
