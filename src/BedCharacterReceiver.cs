@@ -103,6 +103,7 @@ public class BedCharacterReceiver : MonoBehaviour, ICharacterCaptorEvents {
     {
 		sleepingParticlesObject.SetActive (false);
 		if (bedSheetTransform != null) {
+			isSheetExpanded = true;
 			bedSheetTransform.DOScale (Vector3.one, 0.2f)
 				.SetEase (Ease.OutBack);
 		}

@@ -105,10 +105,13 @@ public class DragTests : SceneTest
         EngineLoop.Run(0.3f);
         Assert.Equal(1f, bed.bedSheetTransform.localScale.x, 2);
 
-        Drag(adult.interactable, bed);
+        Drag(adult.interactable, bed, bed);
         Assert.True(bed.bedScreen.activeSelf);
         bed.GetComponent<CharacterCaptor>().ReleaseCapturedCharacter();
         Assert.False(bed.bedScreen.activeSelf);
+        EngineLoop.Run(0.3f);
+        DragOver(BeginDrag(adult.interactable), bed);
+        Assert.Equal(0.3f, bed.bedSheetTransform.localScale.x, 2);
     }
 
     static void DragSheet(BedCharacterReceiver bed, float deltaX)
