@@ -135,6 +135,7 @@ public class CharacterCaptor : ReceiverReaction
             characterCaptured.betweenInteractablesCollider.enabled = true;
             characterCaptured.character.stateController.SetState(CharacterState.Idle);
             characterCaptured.interactableRigidbody.isKinematic = false;
+            characterCaptured.interactableRigidbody.useGravity = true;
             characterCaptured.transform.SetParent(CalviLioKit.Singleton<SceneNavigationController>.instance.actualLocation.interactablesGroup);
             characterCaptured.transform.localRotation = Quaternion.identity;
             characterCaptured.view.transform.localPosition = Vector3.zero;

@@ -30,6 +30,7 @@ public class DragTests : SceneTest
         Assert.True(adult.transform.position == floor.position);
         Assert.Equal(CharacterState.Idle, adult.stateController.characterState);
         Assert.Null(adult.characterCaptor);
+        Assert.True(adult.interactable.interactableRigidbody.useGravity);
         Assert.False(captorTouch.touchCollider.enabled);
 
         Drag(adult.interactable, captor);
