@@ -110,6 +110,7 @@ public class CharacterStateController : MonoBehaviour
                 randomPoseCoroutine = ShowRandomPose();
                 StartCoroutine(randomPoseCoroutine);
                 characterState = newState;
+                ShowEyesNormal();
                 break;
             case (CharacterState.Seated):
                 SetMouthVisible(false);
@@ -117,6 +118,7 @@ public class CharacterStateController : MonoBehaviour
                 randomPoseCoroutine = ShowRandomPose();
                 StartCoroutine(randomPoseCoroutine);
                 characterState = newState;
+                ShowEyesNormal();
                 break;
             case (CharacterState.SeatedHappy):
                 SetMouthVisible(false);

@@ -12,12 +12,14 @@ public class DragTests : SceneTest
         CharacterProperty adult = Character(CharacterAge.Adult, CharacterGender.Male);
         Transform floor = Child(room.gameObject, "Floor").transform;
         floor.position = new Vector3(3f, 0f, 0f);
+        captor.characterSpots[0].characterState = CharacterState.LyingDownHappy;
         Load(0.02f);
 
         Drag(adult.interactable, captor);
         Assert.Same(captor.transformParentWhenCaptured, adult.transform.parent);
         Assert.True(adult.transform.localPosition == new Vector3(0f, 1f, 0f));
-        Assert.Equal(CharacterState.LyingDown, adult.stateController.characterState);
+        Assert.Equal(CharacterState.LyingDownHappy, adult.stateController.characterState);
+        Assert.True(adult.containerEyesSmile.gameObject.activeSelf);
         Assert.Same(captor, adult.characterCaptor);
         Assert.False(adult.touchDetectors[0].enabled);
         Assert.False(Playing(sound.characterCaptured));
@@ -29,6 +31,7 @@ public class DragTests : SceneTest
         Assert.Same(room.interactablesGroup, adult.transform.parent);
         Assert.True(adult.transform.position == floor.position);
         Assert.Equal(CharacterState.Idle, adult.stateController.characterState);
+        Assert.True(adult.containerEyesNormal.gameObject.activeSelf && !adult.containerEyesSmile.gameObject.activeSelf);
         Assert.Null(adult.characterCaptor);
         Assert.True(adult.interactable.interactableRigidbody.useGravity);
         Assert.False(captorTouch.touchCollider.enabled);
