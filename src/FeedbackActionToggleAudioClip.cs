@@ -82,10 +82,15 @@ public class FeedbackActionToggleAudioClip : MonoBehaviour, IFeedbackAction {
 		}
 	}
 
+	// Set in Awake, which runs before the first OnEnable, so a looping clip started there is
+	// already the one for the starting state.
+	void Awake()
+	{
+		isActive = activeOnStart;
+	}
+
 	void Start()
 	{
 		GameManager.instance.gameStateChanged += OnGameStateChanged;
-
-		isActive = activeOnStart;
 	}
 }

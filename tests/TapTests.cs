@@ -103,6 +103,10 @@ public class TapTests : SceneTest
         toggle.inactiveClip = Clip("MonitorOff", 1f);
         toggle.playInLoop = true;
         toggle.volume = 0.5f;
+        FeedbackActionToggleAudioClip late = Prop<FeedbackActionToggleAudioClip>();
+        late.gameObject.SetActive(false);
+        late.activeClip = Clip("Fan", 1f);
+        late.playInLoop = late.activeOnStart = true;
         Load(0.02f);
         Tap(toggle);
         Assert.False(Playing(toggle.activeClip));
@@ -110,6 +114,8 @@ public class TapTests : SceneTest
         Assert.False(Playing(toggle.inactiveClip));
 
         EngineLoop.Run(0.1f);
+        late.gameObject.SetActive(true);
+        Assert.True(Playing(late.activeClip));
         Tap(toggle);
         EngineLoop.Run(2f);
         Assert.True(Playing(toggle.activeClip));
