@@ -82,8 +82,10 @@ public class FeedbackActionToggleAudioClip : MonoBehaviour, IFeedbackAction {
 		}
 	}
 
-	// Set in Awake, which runs before the first OnEnable, so a looping clip started there is
-	// already the one for the starting state.
+	/// <summary>
+	/// Awake runs before the first OnEnable, so a looping clip that OnEnable starts is already the
+	/// one for the starting state.
+	/// </summary>
 	void Awake()
 	{
 		isActive = activeOnStart;
