@@ -117,9 +117,9 @@ public class WearableProperty : CharacterInteraction
         characterWearingThis = character;
         bodyPartWeared = bodyPart;
 
-        foreach (IWearableEvents _wearableEvents in wearableEvents)
+        foreach (IWearableEvents wearableEvent in wearableEvents)
         {
-            _wearableEvents.OnWearing(character);
+            wearableEvent.OnWearing(character);
         }
 
         // worldPositionStays false, so the local offsets below are relative to the pivot.
@@ -141,11 +141,11 @@ public class WearableProperty : CharacterInteraction
     {
         interactable.SetBusy(false);
 
-        foreach (IWearableEvents _wearableEvents in wearableEvents)
+        foreach (IWearableEvents wearableEvent in wearableEvents)
         {
             // Events are told before the character reference is cleared, so they still receive the
             // wearer.
-            _wearableEvents.OnReleaseFromWearing(characterWearingThis);
+            wearableEvent.OnReleaseFromWearing(characterWearingThis);
         }
 
         characterWearingThis.OnReleasedWearable(bodyPartWeared);
