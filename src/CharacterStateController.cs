@@ -51,7 +51,7 @@ public class CharacterStateController : MonoBehaviour
     private int randomPose2Hash;
     private int randomPose3Hash;
     private int randomPose4Hash;
-    private int randomPoseShrug;
+    private int randomPoseShrugHash;
     private int clapHash;
     private int randomLike1Hash;
     private int randomLike2Hash;
@@ -92,7 +92,7 @@ public class CharacterStateController : MonoBehaviour
         characterAnimator.ResetTrigger(randomPose2Hash);
         characterAnimator.ResetTrigger(randomPose3Hash);
         characterAnimator.ResetTrigger(randomPose4Hash);
-        characterAnimator.ResetTrigger(randomPoseShrug);
+        characterAnimator.ResetTrigger(randomPoseShrugHash);
         characterAnimator.ResetTrigger(clapHash);
         characterAnimator.ResetTrigger(randomLike1Hash);
         characterAnimator.ResetTrigger(randomLike2Hash);
@@ -577,7 +577,7 @@ public class CharacterStateController : MonoBehaviour
                 characterAnimator.SetTrigger(randomPose4Hash);
             }
             else if (randomNum == 5 && GetIfHandsEmpty()) {
-                characterAnimator.SetTrigger(randomPoseShrug);
+                characterAnimator.SetTrigger(randomPoseShrugHash);
             }
         }
     }
@@ -618,7 +618,7 @@ public class CharacterStateController : MonoBehaviour
         randomPose2Hash = Animator.StringToHash("RandomPose2");
         randomPose3Hash = Animator.StringToHash("RandomPose3");
         randomPose4Hash = Animator.StringToHash("RandomPose4");
-        randomPoseShrug = Animator.StringToHash("RandomPoseShrug");
+        randomPoseShrugHash = Animator.StringToHash("RandomPoseShrug");
         clapHash = Animator.StringToHash("Clap");
         randomLike1Hash = Animator.StringToHash("RandomLike1");
         randomLike2Hash = Animator.StringToHash("RandomLike2");
