@@ -104,7 +104,7 @@ public class CharacterStateController : MonoBehaviour
         // SetState(characterState).
         switch (newState)
         {
-            case (CharacterState.Idle):
+            case CharacterState.Idle:
                 SetMouthVisible(false);
                 characterAnimator.SetTrigger(positionStandHash);
                 randomPoseCoroutine = ShowRandomPose();
@@ -112,7 +112,7 @@ public class CharacterStateController : MonoBehaviour
                 characterState = newState;
                 ShowEyesNormal();
                 break;
-            case (CharacterState.Seated):
+            case CharacterState.Seated:
                 SetMouthVisible(false);
                 characterAnimator.SetTrigger(positionSitHash);
                 randomPoseCoroutine = ShowRandomPose();
@@ -120,15 +120,15 @@ public class CharacterStateController : MonoBehaviour
                 characterState = newState;
                 ShowEyesNormal();
                 break;
-            case (CharacterState.SeatedHappy):
+            case CharacterState.SeatedHappy:
                 SetMouthVisible(false);
                 characterAnimator.SetTrigger(positionSitHash);
                 randomPoseCoroutine = ShowRandomPose();
-                StartCoroutine(randomPoseCoroutine); ;
+                StartCoroutine(randomPoseCoroutine);
                 characterState = newState;
                 ShowEyesSmile();
                 break;
-            case (CharacterState.ChangingClothes):
+            case CharacterState.ChangingClothes:
                 SetMouthVisible(false);
                 randomPoseCoroutine = ShowRandomPose();
                 StartCoroutine(randomPoseCoroutine);
@@ -140,28 +140,28 @@ public class CharacterStateController : MonoBehaviour
                     ShowDressingAnimation();
                 }
                 break;
-            case (CharacterState.InSelectionBar):
+            case CharacterState.InSelectionBar:
                 SetMouthVisible(false);
                 characterAnimator.SetTrigger(positionStandHash);
                 break;
-            case (CharacterState.OpeningMouth):
+            case CharacterState.OpeningMouth:
                 SetMouthVisible(true);
                 // Kept so the next SetState can stop the clip.
                 characterAudioSource = characterVoices.PlayOpenMouthVoice();
                 break;
-            case (CharacterState.Eating):
+            case CharacterState.Eating:
                 ShowEatingAnimation();
                 break;
-            case (CharacterState.Drinking):
+            case CharacterState.Drinking:
                 SetMouthVisible(true);
                 characterAudioSource = GameManager.instance.soundKit.PlayClip(SceneSound.instance.characterDrinking, SoundKitChannel.SFX_CHANNEL);
                 break;
-            case (CharacterState.LyingDown):
+            case CharacterState.LyingDown:
                 SetMouthVisible(false);
                 characterAnimator.SetTrigger(positionSleepingHash);
                 characterState = newState;
                 break;
-            case (CharacterState.LyingDownHappy):
+            case CharacterState.LyingDownHappy:
                 SetMouthVisible(false);
                 characterAnimator.SetTrigger(positionSleepingHash);
                 characterState = newState;
